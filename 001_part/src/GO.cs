@@ -1,0 +1,6 @@
+/// <summary>
+/// Declares no fields or behaviour of its own.
+/// </summary>
+public class GO
+{
+}

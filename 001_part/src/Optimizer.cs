@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// On Android hides the renderers of FX1 and FX2; either may be left unset.
+/// </summary>
+public class Optimizer: MonoBehaviour
+{
+	public GameObject FX1;
+	public GameObject FX2;
+	
+	void Start()
+	{
+		if (GameSession.IsAndroid)
+		{
+			if (FX1 != null)
+			{
+				var r = FX1.GetComponent<Renderer>();
+				r.enabled = false;
+			}
+			
+			if (FX2 != null)
+			{
+				var r = FX2.GetComponent<Renderer>();
+				r.enabled = false;
+			}
+		}
+	}
+}
