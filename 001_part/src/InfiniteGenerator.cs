@@ -35,6 +35,16 @@ public class InfiniteGenerator : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
+		EasySectors = new List<GameObject> { EasySector01, EasySector02, EasySector03 };
+		MediumSectors = new List<GameObject> { MediumSector01, MediumSector02, MediumSector03 };
+		HardSectors = new List<GameObject> { HardSector01, HardSector02, HardSector03 };
+	}
+
+	void Update () {
+		if (InfiniteGeneratorStateManager.GetSectorCreationReadiness ()) {
+			Instantiate (GetSector (), InfiniteGeneratorStateManager.GetNextSectorPosition (), Quaternion.identity);
+			InfiniteGeneratorStateManager.SetSectorCreated ();
+		}
 	}
 	
 	

@@ -45,6 +45,15 @@ public abstract class GameTest : IDisposable
         Frames(1);
     }
 
+    /// <summary>A bare player ball with a collider, for scripts that only read where it is.</summary>
+    protected static GameObject Player(float x, float y = 0)
+    {
+        var player = new GameObject("Player");
+        player.AddComponent<Collider>();
+        player.transform.position = new Vector3(x, y, 0);
+        return player;
+    }
+
     protected static GameObject Find(string name)
     {
         return GameObject.Find(name);
