@@ -54,6 +54,17 @@ public abstract class GameTest : IDisposable
         return player;
     }
 
+    protected static void Click(string button)
+    {
+        Find(button).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Frames(1);
+    }
+
+    protected static string Text(string name)
+    {
+        return Find(name).GetComponent<UnityEngine.UI.Text>().text;
+    }
+
     protected static GameObject Find(string name)
     {
         return GameObject.Find(name);
