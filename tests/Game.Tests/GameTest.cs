@@ -54,6 +54,12 @@ public abstract class GameTest : IDisposable
         return player;
     }
 
+    /// <summary>The profile as saved in RGBverse.bin, leaving the cached one alone.</summary>
+    protected static RGB.Service.Objects.PlayerConfig Saved()
+    {
+        return Utils.BinaryDeserialize<RGB.Service.Objects.PlayerConfig>(File.ReadAllBytes("RGBverse.bin"));
+    }
+
     protected static void Click(string button)
     {
         Find(button).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
