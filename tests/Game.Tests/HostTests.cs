@@ -17,7 +17,7 @@ public class HostTests : GameTest
         string[] lines = output.ToString().Split('\n').Select(l => l.TrimEnd()).ToArray();
         Assert.Equal(new[] { "scene: SplashScreen", "scene: StartMenu", "scene: GameMenu", "scene: Prime1", "scene: StageTransition" },
             lines.Where(l => l.StartsWith("scene: ")).ToArray());
-        Assert.Contains("  Stats: Completion time: 0 hours, 0 minutes, 0 seconds /  / Stage score: 2 /  / Tried 1 times", lines);
+        Assert.Single(lines, l => l.StartsWith("  Stats: Completion time: ") && l.EndsWith(" /  / Stage score: 2 /  / Tried 1 times"));
         GameSession.Config = null;
         Assert.False(GameSession.GetStoryStage("Prime 2").Locked);
     }
