@@ -177,13 +177,13 @@ namespace UnityEngine
             if (trigger)
             {
                 string msg = enter ? "OnTriggerEnter" : "OnTriggerExit";
-                Send(a, msg, cb);
-                Send(b, msg, ca);
+                a.SendMessage(msg, cb);
+                b.SendMessage(msg, ca);
                 return;
             }
             if (enter) contacts.Add(new[] { a, b });
-            Send(a, enter ? "OnCollisionEnter" : "OnCollisionExit", new Collision(b));
-            Send(b, enter ? "OnCollisionEnter" : "OnCollisionExit", new Collision(a));
+            a.SendMessage(enter ? "OnCollisionEnter" : "OnCollisionExit", new Collision(b));
+            b.SendMessage(enter ? "OnCollisionEnter" : "OnCollisionExit", new Collision(a));
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
