@@ -157,7 +157,7 @@ public static class Host
                 output.WriteLine("scene: " + scene);
             }
             var now = Object.FindObjectsOfType<Text>().ToDictionary(t => t, t => t.text);
-            foreach (var t in now.Where(t => !texts.TryGetValue(t.Key, out string old) || old != t.Value))
+            foreach (var t in now.Where(t => t.Value.Length > 0 && (!texts.TryGetValue(t.Key, out string old) || old != t.Value)))
                 output.WriteLine("  {0}: {1}", t.Key.name, t.Value.Replace("\r\n", " / "));
             texts = now;
             for (; urls < Engine.OpenedUrls.Count; urls++) output.WriteLine("  url: " + Engine.OpenedUrls[urls]);

@@ -20,6 +20,7 @@ public static class Scenes
                 var splash = Add<SplashScreenBrain>("SplashScreenBrain");
                 splash.SplashImage = Add<Image>("SplashImage");
                 splash.Step = 0.5f;
+                Button("ButtonSkip", Add<MenuManager>("MenuManager").LoadMenuFromSplash);
                 break;
             case "StartMenu":
             case "Scores":
@@ -67,7 +68,11 @@ public static class Scenes
         Button("ButtonCloseHelp", menu.Back);
         Button("ButtonVisitSite", menu.VisitSite);
         Button("ButtonHelpStart", menu.StartGame);
-        if (scores) Label("TextScores", string.Empty);
+        if (scores)
+        {
+            Label("TextScores", string.Empty);
+            Button("ButtonMenu", menu.Menu);
+        }
         var music = Add<MusicPlayerBrain>("MainMusic");
         music.gameObject.AddComponent<AudioSource>();
         music.Menus = Clip("Menus", 90);

@@ -74,6 +74,8 @@ namespace UnityEngine
                 Call(mb, "Start", null);
             }
             foreach (var mb in behaviours) if (Alive(mb) && mb.started && mb.enabled) Call(mb, "FixedUpdate", null);
+            // An object that was deactivated has left the physics, and its contacts with it.
+            contacts.RemoveAll(p => !p[0].activeInHierarchy || !p[1].activeInHierarchy);
             foreach (var pair in contacts.ToArray())
             {
                 Send(pair[0], "OnCollisionStay", new Collision(pair[1]));

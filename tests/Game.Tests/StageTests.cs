@@ -181,13 +181,14 @@ public class StageTests : GameTest
         GameSession.ScoreAtLastCheckpoint = 2;
         Meet(Find("Collectible1"));
         Assert.Null(Find("Collectible1"));
-        Ball.transform.position = new Vector3(70, 1, 0);
-        Brain.SwitchColor("red");
+        Ball.transform.position = new Vector3(60, 1, 0);
+        Brain.SwitchColor("green");
 
-        Brain.Die();
+        Meet(Find("RedFloor"));
+        Frames(1);
 
         Assert.False(Ball.activeSelf);
-        Assert.NotNull(Find("RedExplosion(Clone)"));
+        Assert.NotNull(Find("GreenExplosion(Clone)"));
         Assert.NotNull(Find("Collectible1"));
         Assert.Equal(2, GameSession.StageScore);
         Assert.Equal(2, GameSession.StageTries);
@@ -200,6 +201,8 @@ public class StageTests : GameTest
         Assert.False(Ball.activeSelf);
         Frames(121);
         Assert.True(Ball.activeSelf);
+        Frames(2);
+        Assert.True(Brain.Alive);
     }
 
     [Fact]
