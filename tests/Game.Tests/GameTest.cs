@@ -45,11 +45,18 @@ public abstract class GameTest : IDisposable
         Frames(1);
     }
 
+    /// <summary>An object with a collider, for the scripts' contacts.</summary>
+    protected static GameObject Thing(string name, string tag = "Untagged", bool trigger = false)
+    {
+        var go = new GameObject(name) { tag = tag };
+        go.AddComponent<Collider>().isTrigger = trigger;
+        return go;
+    }
+
     /// <summary>A bare player ball with a collider, for scripts that only read where it is.</summary>
     protected static GameObject Player(float x, float y = 0)
     {
-        var player = new GameObject("Player");
-        player.AddComponent<Collider>();
+        var player = Thing("Player");
         player.transform.position = new Vector3(x, y, 0);
         return player;
     }

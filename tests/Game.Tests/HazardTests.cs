@@ -114,9 +114,7 @@ public class HazardTests : GameTest
         Engine.Contact(ball, same.gameObject, true);
         GameSession.PlayerBrain.SwitchColor("blue");
         Engine.Contact(ball, other.gameObject, true);
-        var killer = new GameObject("Wall") { tag = "Killer" };
-        killer.AddComponent<Collider>();
-        Engine.Contact(struck.gameObject, killer, true);
+        Engine.Contact(struck.gameObject, Thing("Wall", "Killer"), true);
         Frames(1);
         Assert.True(same == null);
         Assert.True(struck == null);
@@ -134,9 +132,7 @@ public class HazardTests : GameTest
         Frames(1);
         Assert.True(new Vector3(-10, 0, 0) == shot.velocity);
         Assert.True(new Vector3(-8, 0, 0) == blade.velocity);
-        var slider = new GameObject("Slider");
-        slider.AddComponent<Collider>();
-        Engine.Contact(shot.gameObject, slider, true);
+        Engine.Contact(shot.gameObject, Thing("Slider"), true);
         Engine.Contact(blade.gameObject, ball, true);
         Frames(1);
         Assert.True(shot == null && blade == null && spent != null);
@@ -429,7 +425,7 @@ public class HazardTests : GameTest
 
         var killer = Make<GlobalKillerBrain>("GlobalKiller", 0, -50);
         killer.gameObject.AddComponent<Collider>();
-        var debris = Part("Fracture9", null, typeof(Collider));
+        var debris = Thing("Fracture9");
         Engine.Contact(debris, killer.gameObject, true);
         Engine.Contact(ball, killer.gameObject, true);
         Assert.False(debris.activeSelf);
@@ -452,8 +448,7 @@ public class HazardTests : GameTest
         var saved = new EVFracPlatform(platform.gameObject);
         Vector3 start = piece.transform.position;
         Frames(1);
-        var missile = new GameObject("Missile") { tag = "DronePlatformMissile" };
-        missile.AddComponent<Collider>().isTrigger = true;
+        var missile = Thing("Missile", "DronePlatformMissile", true);
 
         Engine.Contact(missile, platform.gameObject, true);
         Engine.Contact(missile, platform.gameObject, true);
@@ -526,8 +521,7 @@ public class HazardTests : GameTest
         drone.DestroyedScorpion = new GameObject("Wreck", true);
         drone.ShootPlatforms = drone.ShootPlayer = true;
         drone.ShootRange = 40;
-        var target = new GameObject("Target") { tag = "DroneTarget" };
-        target.AddComponent<Collider>();
+        var target = Thing("Target", "DroneTarget");
         target.transform.position = new Vector3(25, 0, 0);
 
         Frames(2);

@@ -16,13 +16,6 @@ public class StageTests : GameTest
         Engine.Contact(Ball, other, enter);
     }
 
-    private static GameObject Thing(string name, string tag = "Untagged", bool trigger = false)
-    {
-        var go = new GameObject(name) { tag = tag };
-        go.AddComponent<Collider>().isTrigger = trigger;
-        return go;
-    }
-
     /// <summary>Meets the object in that colour; true when the ball died of it. A dead ball is
     /// brought back at once.</summary>
     private static bool Kills(string color, GameObject other, int frames = 0)
