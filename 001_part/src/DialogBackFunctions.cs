@@ -5,6 +5,7 @@ public class DialogBackFunctions : MonoBehaviour {
 		GameSession.StopTimer();
 		GameObject mainMusic = GameObject.Find("MainMusic");
 		Destroy(mainMusic);
+		GameSession.AudioHasBeenStarted = false;
 		// timeScale is global and survives scene loads, so it is restored before leaving.
 		Time.timeScale = GameSession.GameSpeed;
 		GameSession.ResetTheScoreWhenBackOrVortexNextStage();

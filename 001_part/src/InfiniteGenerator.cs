@@ -35,9 +35,18 @@ public class InfiniteGenerator : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		EasySectors = new List<GameObject> { EasySector01, EasySector02, EasySector03 };
-		MediumSectors = new List<GameObject> { MediumSector01, MediumSector02, MediumSector03 };
-		HardSectors = new List<GameObject> { HardSector01, HardSector02, HardSector03 };
+		EasySectors = new List<GameObject> ();
+		EasySectors.Add (EasySector01);
+		EasySectors.Add (EasySector02);
+		EasySectors.Add (EasySector03);
+		MediumSectors = new List<GameObject> ();
+		MediumSectors.Add (MediumSector01);
+		MediumSectors.Add (MediumSector02);
+		MediumSectors.Add (MediumSector03);
+		HardSectors = new List<GameObject> ();
+		HardSectors.Add (HardSector01);
+		HardSectors.Add (HardSector02);
+		HardSectors.Add (HardSector03);
 	}
 
 	void Update () {

@@ -98,6 +98,7 @@ public class MenuManager :MonoBehaviour {
 		// Destroys the persisting music object before going back to the start menu.
 		var music = GameObject.Find ("MainMusic");
 		Destroy (music);
+		GameSession.AudioHasBeenStarted = false;
 		Application.LoadLevel("StartMenu");
 	}
 	public void LoadMenuFromSplash()

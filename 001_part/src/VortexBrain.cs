@@ -79,6 +79,7 @@ public class VortexBrain : MonoBehaviour
                 CurrentChallengeStage.Completed = true;
                 GameSession.SaveConfig();
 
+                GameSession.ResetTheScoreWhenBackOrVortexNextStage();
                 Application.LoadLevel("GameMenu");
             }
         }

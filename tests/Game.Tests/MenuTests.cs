@@ -68,9 +68,10 @@ public class MenuTests : GameTest
         Assert.True(Engine.QuitRequested);
 
         menu.Menu();
-        Frames(1);
+        Frames(2);
         Assert.True(music == null);
         Assert.Equal("StartMenu", Application.loadedLevelName);
+        Assert.Equal("Menus", Find("MainMusic").GetComponent<AudioSource>().clip.name);
     }
 
     [Fact]

@@ -323,9 +323,11 @@ public class StageTests : GameTest
     public void GateCompletesAChallengeAndTheTutorialGateKeepsNoScore()
     {
         Load("Prime_Challenge_1");
+        GameSession.StageScore = 2;
         Meet(Find("NanoGate"));
         Frames(1);
         Assert.Equal("GameMenu", Application.loadedLevelName);
+        Assert.Equal(0, GameSession.StageScore);
         GameSession.Config = null;
         Assert.True(GameSession.GetChallengeStage("Prime Challenge 1").Completed);
         Assert.Equal(2, GameSession.Config.ChallengeScore);
@@ -380,6 +382,14 @@ public class StageTests : GameTest
         kept.AddComponent<ObjectPreserver>();
         Load("StartMenu");
         Assert.True(kept != null);
+
+        Load("Prime1");
+        Input.Press(KeyCode.Escape);
+        Frames(1);
+        Click("ButtonGoBack");
+        Frames(1);
+        Assert.True(music == null);
+        Assert.Equal("Menus", Find("MainMusic").GetComponent<AudioSource>().clip.name);
     }
 
     [Fact]
