@@ -37,6 +37,9 @@ public class CameraFollow:MonoBehaviour {
 				// Decays once per frame, not per second: 0.2 minus 0.01 a frame ends after about
 				// 20 frames.
 				shake_intensity -= shake_decay;
+				if (shake_intensity <= 0) {
+					transform.rotation = originRotation;
+				}
 			}
 		} 
 	}

@@ -30,9 +30,9 @@ public class CheckpointBrain : MonoBehaviour {
 	}
 	
 	void OnTriggerEnter(Collider collider) {
-		// Re-entering the current checkpoint does nothing, so the sound and text play once per new
-		// checkpoint.
-		if(GameSession.LastCheckpoint != gameObject) {
+		// Only the player reaches a checkpoint. Re-entering the current checkpoint does nothing, so
+		// the sound and text play once per new checkpoint.
+		if(collider.name == "Player" && GameSession.LastCheckpoint != gameObject) {
 			AudioPlayer.PlayOneShot(AudioPlayer.clip, 1);	
 			GameSession.LastCheckpoint = gameObject;
 			StartCoroutine(Display(2));

@@ -35,7 +35,7 @@ public class DissappearingSliderEvolveDissolve : MonoBehaviour {
 			Amount -= EvolveSpeed * Time.deltaTime;
 			DissapparingPartShaderMaterial.SetFloat("_Amount", Amount);
 			MainSliderShaderMaterial.SetFloat("_Amount", Amount);
-			Appeared = Amount == 0.0f;
+			Appeared = Amount <= 0.0f;
 		}
 
 		// After the player touches the slider, only the disappearing part's amount rises from 0 at
@@ -43,7 +43,7 @@ public class DissappearingSliderEvolveDissolve : MonoBehaviour {
 		if(ToDissappear && !Dissappeared) {
 			DissappearingPartAmount += EvolveSpeed * Time.deltaTime;
 			DissapparingPartShaderMaterial.SetFloat("_Amount", DissappearingPartAmount);
-			Dissappeared = DissappearingPartAmount == 1.0f;
+			Dissappeared = DissappearingPartAmount >= 1.0f;
 		}
 
 	}

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 
 public class FracturedPlatformParentBrain : MonoBehaviour {
 	public AudioClip Debris;
@@ -45,7 +46,7 @@ public class FracturedPlatformParentBrain : MonoBehaviour {
 		{ 
 			// Each fragment must carry a Collider and a Rigidbody. Turning off kinematic hands the
 			// fragments to physics so they fall.
-			foreach (GameObject go in Fractures1)
+			foreach (GameObject go in Fractures1.Concat(Fractures2))
 			{
 				go.GetComponent<Collider>().enabled = true;
 				go.GetComponent<Rigidbody>().WakeUp ();

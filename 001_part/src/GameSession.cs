@@ -330,7 +330,7 @@ public static class GameSession {
         string tries_message = string.Format("Tried {0} times", Config.PrimeTotalTries + Config.EnergyTotalTries + Config.RGBTotalTries);
 
         TimeSpan ttp = new TimeSpan(Config.TotalTimePlayedTicks);
-        string totaltimeplayed_message = string.Format("Total Time Played: {0} h, {1} m, {2} s", ttp.Hours, ttp.Minutes, ttp.Seconds);
+        string totaltimeplayed_message = string.Format("Total Time Played: {0} h, {1} m, {2} s", (int)ttp.TotalHours, ttp.Minutes, ttp.Seconds);
 
         string msg = string.Format("{0}\r\n{1}\r\n{2}", grandtotalscore_message, tries_message, totaltimeplayed_message);
 

@@ -48,9 +48,8 @@ public class GeneralEvolver : MonoBehaviour
             this.PlaySound();
             this.Amount -= this.EvolveSpeed * Time.deltaTime;
             this.ShaderMaterial.SetFloat("_Amount", this.Amount);
-            // Exact float compare: Amount only stops changing if a step lands on exactly 0,
-            // otherwise it keeps falling below 0.
-            this.Appeared = (this.Amount == 0f);
+            // Amount stops changing once a step reaches or passes 0.
+            this.Appeared = (this.Amount <= 0f);
         }
     }
 

@@ -63,12 +63,11 @@ public class RGBMineBrain : MonoBehaviour {
                     LocationIsSet = true;
                 }
                 PlaySound();
-                // Amount falls from 1 toward 0, and the exact equality with 0 decides when
-                // Appeared is set.
+                // Amount falls from 1 toward 0, and Appeared is set once it reaches or passes 0.
                 Amount -= EvolveSpeed * Time.deltaTime;
                 MineBodyMaterial.SetFloat("_Amount", Amount);
                 MineSphereMaterial.SetFloat("_Amount", Amount);
-                Appeared = Amount == 0.0f;
+                Appeared = Amount <= 0.0f;
             }
         }
     }

@@ -149,13 +149,13 @@ public class RGBRingBrain : MonoBehaviour {
                     StartParticles();
                 }
                 PlaySound();
-                // Amount falls from 1 toward 0; Appeared waits for an exact 0, and until then the
-                // ring keeps spinning and fading.
+                // Amount falls from 1 toward 0; until it reaches or passes 0 the ring keeps
+                // spinning and fading.
                 Amount -= EvolveSpeed * Time.deltaTime;
                 RingMaterial.SetFloat("_Amount", Amount);
                 RightOuterMaterial.SetFloat("_Amount", Amount);
                 LeftOuterMaterial.SetFloat("_Amount", Amount);
-                Appeared = Amount == 0.0f;
+                Appeared = Amount <= 0.0f;
             }
         }
     }

@@ -23,6 +23,7 @@ public class SpikePositioner : MonoBehaviour
     private AudioSource AudioPlayer { get; set; }
     private bool IsAudioPlayingOrigin { get; set; }
     private bool IsAudioPlayingDestination { get; set; }
+    private bool IsReturning { get; set; }
 
     void Update()
     {
@@ -41,8 +42,9 @@ public class SpikePositioner : MonoBehaviour
 	    }
 
         // Back to origin
-        if (transform.position.x == Destination.position.x)
+        if (transform.position.x == Destination.position.x && !IsReturning)
         {
+            IsReturning = true;
             StartCoroutine(Reverse());
             IsAudioPlayingOrigin = false;
         }
@@ -56,8 +58,7 @@ public class SpikePositioner : MonoBehaviour
 
     IEnumerator Reverse()
     {
-        // Each coroutine makes a single step back after the delay, so the return distance depends
-        // on how many were started.
+        // One coroutine per trip brings the spikes back after the delay, a step each frame.
         yield return new WaitForSeconds(ReturnDelay);
 
         if (!IsAudioPlayingOrigin)
@@ -67,7 +68,13 @@ public class SpikePositioner : MonoBehaviour
         }
         
         // Return is twice the outgoing speed.
-        transform.position = Vector3.MoveTowards(transform.position, InitialPosition, (Speed * 2) * Time.deltaTime);
+        while (true)
+        {
+            transform.position = Vector3.MoveTowards(transform.position, InitialPosition, (Speed * 2) * Time.deltaTime);
+            if (transform.position.x == InitialPosition.x) break;
+            yield return null;
+        }
+        IsReturning = false;
     }
 
     public void MoveToInitialPosition()

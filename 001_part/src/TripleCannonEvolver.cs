@@ -95,9 +95,8 @@ public class TripleCannonEvolver : MonoBehaviour
                 Amount -= EvolveSpeed * Time.deltaTime;
                 ShaderMaterial.SetFloat("_Amount", Amount);
 
-                // Needs Amount to hit exactly zero; a step past it leaves Appeared false and
-                // Amount keeps going negative.
-                Appeared = (Amount == 0);
+                // Appeared once Amount reaches or passes zero, which ends the spin.
+                Appeared = (Amount <= 0);
             }
         }
     }

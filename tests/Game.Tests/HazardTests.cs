@@ -145,13 +145,18 @@ public class HazardTests : GameTest
     {
         GameObject player = Player(0);
         GameSession.PlayerIsAlive = true;
-        var spikes = Make<SpikePositioner>("Spikes", 10);
-        Sound(spikes);
-        spikes.Destination = new GameObject("Destination").transform;
-        spikes.Destination.position = new Vector3(12, 5, 0);
-        spikes.Speed = 50;
-        spikes.RadarRange = 20;
-        spikes.ReturnDelay = 1;
+        SpikePositioner Spikes(string name, float x, Vector3 destination, float speed)
+        {
+            var s = Make<SpikePositioner>(name, x);
+            Sound(s);
+            s.Destination = new GameObject(name + "Destination").transform;
+            s.Destination.position = destination;
+            s.Speed = speed;
+            s.RadarRange = 20;
+            s.ReturnDelay = 1;
+            return s;
+        }
+        var spikes = Spikes("Spikes", 10, new Vector3(12, 5, 0), 50);
 
         var robo = Make<RoboBladesBrain>("RoboBlades", 14, 10);
         Sound(robo);
@@ -196,6 +201,14 @@ public class HazardTests : GameTest
         Frames(60 + 5);
         Assert.True(spikes.transform.position.x < 12);
         Assert.False(rotor.GetComponent<AudioSource>().isPlaying);
+
+        // Slow spikes come all the way back once the delay is over.
+        var slow = Spikes("SlowSpikes", 100, new Vector3(103, 0, 0), 1);
+        Frames(140);
+        Assert.True(slow.Destination.position == slow.transform.position);
+        player.transform.position = new Vector3(110, 0, 0);
+        Frames(120);
+        Assert.True(new Vector3(100, 0, 0) == slow.transform.position);
     }
 
     [Fact]
@@ -251,6 +264,12 @@ public class HazardTests : GameTest
         Frames(10);
         Assert.InRange(Amount(slider.DissappearingPart), 0.1f, 0.3f);
         Assert.InRange(Amount(slider.MainSlider), 0.3f, 0.7f);
+
+        // Each fade ends once it reaches its end, though no frame lands on it exactly.
+        Frames(60);
+        foreach (var go in new[] { general.gameObject, cannon.gameObject, slider.MainSlider })
+            Assert.InRange(Amount(go), -0.02f, 0f);
+        Assert.InRange(Amount(slider.DissappearingPart), 1f, 1.02f);
 
         player.transform.position = new Vector3(-50, 0, 0);
         platform.Reset(); general.Reset(); cannon.Reset(); slider.Reset();
@@ -321,6 +340,9 @@ public class HazardTests : GameTest
         Assert.False(mine.Explosion.activeSelf);
         Engine.Contact(player, mine.gameObject, true);
         Assert.True(mine.Explosion.activeSelf);
+        Frames(60);
+        Assert.InRange(Amount(ring.Ring), -0.02f, 0f);
+        Assert.InRange(Amount(mine.MineBody), -0.02f, 0f);
 
         ring.Reset(); mine.Reset(); ponger.Reset();
         Assert.False(ring.transform.FindChild(colour + "Outer").GetComponent<ParticleSystem>().isPlaying);
@@ -408,11 +430,12 @@ public class HazardTests : GameTest
         parent.gameObject.AddComponent<Collider>().isTrigger = true;
         parent.OneFracContainer = Part("One", parent.transform);
         parent.TwoFracContainer = Part("Two", parent.transform);
-        var frag = Part("OneFrac1", parent.OneFracContainer.transform, typeof(Collider), typeof(Rigidbody));
-        frag.GetComponent<Rigidbody>().isKinematic = true;
+        var frags = new[] { Part("OneFrac1", parent.OneFracContainer.transform, typeof(Collider), typeof(Rigidbody)),
+            Part("TwoFrac1", parent.TwoFracContainer.transform, typeof(Collider), typeof(Rigidbody)) };
+        foreach (var frag in frags) frag.GetComponent<Rigidbody>().isKinematic = true;
         Frames(1);
         Engine.Contact(ball, parent.gameObject, true);
-        Assert.False(frag.GetComponent<Rigidbody>().isKinematic);
+        Assert.All(frags, frag => Assert.False(frag.GetComponent<Rigidbody>().isKinematic));
 
         var swap = Make<FracturedPlatformBrain>("Swap", 55);
         swap.gameObject.AddComponent<Collider>().isTrigger = true;

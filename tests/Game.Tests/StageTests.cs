@@ -243,6 +243,8 @@ public class StageTests : GameTest
     {
         Load("Prime1");
         var checkpoint = Find("CheckPoint").GetComponent<CheckpointBrain>();
+        Engine.Contact(Thing("KillerShot"), checkpoint.gameObject, true);
+        Assert.Null(Find("CheckpointText"));
         Meet(checkpoint.gameObject);
         Assert.NotNull(Find("CheckpointText"));
         Frames(2 * 60 * 14 / 10 + 1);
