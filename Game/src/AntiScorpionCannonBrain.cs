@@ -25,7 +25,7 @@ public class AntiScorpionCannonBrain : MonoBehaviour {
 			AudioPlayer.PlayOneShot(AudioPlayer.clip);
 			Fired = true;
 			FireAnimation.Play();
-			var shot = Instantiate(Shot, AntiScorpionShotFactory.transform.position, AntiScorpionShotFactory.transform.rotation) as Rigidbody;
+			Instantiate(Shot, AntiScorpionShotFactory.transform.position, AntiScorpionShotFactory.transform.rotation);
 		}
 	}
 	

@@ -60,7 +60,7 @@ public class FireballFactoryBrain : MonoBehaviour
 	void Fire()
 	{
 		LaserCannonAnim.Play();
-		Rigidbody projectile = Instantiate(ProjectilePrefab, transform.position, transform.rotation) as Rigidbody;
+		Instantiate(ProjectilePrefab, transform.position, transform.rotation);
 		
 	}
 

@@ -23,7 +23,7 @@ public class LifeController : MonoBehaviour {
 	void Start () {
 		// The spawn point is this object's position when the scene starts.
 		GameSession.SpawnPoint = gameObject.transform.position;
-		AudioPlayer = (AudioSource)GetComponent<AudioSource> ();
+		AudioPlayer = GetComponent<AudioSource> ();
 		PlayerRef.SetActive (true);
 		SpawnFX = GameObject.Find ("SpawnFX");
 	}

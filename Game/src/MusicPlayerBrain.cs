@@ -24,7 +24,7 @@ public class MusicPlayerBrain : MonoBehaviour {
 			DontDestroyOnLoad (gameObject);
 			
 			if (AudioPlayer == null) {
-				AudioPlayer = (AudioSource)GetComponent<AudioSource> ();
+				AudioPlayer = GetComponent<AudioSource> ();
 				StartTime = System.DateTime.Now;
 				// PlayOneShot does not set clip, so clip stays null and the first Update calls
 				// PlayClip.

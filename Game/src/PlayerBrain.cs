@@ -416,7 +416,7 @@ public class PlayerBrain : MonoBehaviour {
 
             case "AnimatedPlatform":
                 // While the platform moves, the ball loses its constant force and cannot jump.
-                AnimatedPlatormBrain aplat = (AnimatedPlatormBrain)collision.gameObject.GetComponent(typeof(AnimatedPlatormBrain));
+                AnimatedPlatormBrain aplat = collision.gameObject.GetComponent<AnimatedPlatormBrain>();
                 PlayerForce.enabled = CanJump = !aplat.IsMoving;
                 break;
 
@@ -441,7 +441,7 @@ public class PlayerBrain : MonoBehaviour {
     /// The ball rides a moving elevator as its child and is released once it stops.
     /// </summary>
     private void HandleEVElevator(Collision collision) {
-        EnergyVerseElevatorBrain elev = (EnergyVerseElevatorBrain)collision.gameObject.GetComponent(typeof(EnergyVerseElevatorBrain));
+        EnergyVerseElevatorBrain elev = collision.gameObject.GetComponent<EnergyVerseElevatorBrain>();
         PlayerForce.enabled = CanJump = !elev.IsMoving;
         if (CanJump) {
             PlayerRef.transform.parent = null;

@@ -27,11 +27,11 @@ public static class ShotHelper
 
     public static void Fire(Rigidbody prefab, Transform transform)
     {
-        Rigidbody InstantiatedShot = (Rigidbody)GameObject.Instantiate(prefab, transform.position, transform.rotation);
+        GameObject.Instantiate(prefab, transform.position, transform.rotation);
     }
 
     public static void Fire(Rigidbody prefab, Vector3 position, Quaternion rotation)
     {
-        Rigidbody InstantiatedShot = (Rigidbody)GameObject.Instantiate(prefab, position, rotation);
+        GameObject.Instantiate(prefab, position, rotation);
     }
 }
