@@ -26,8 +26,7 @@ public class CameraFollow:MonoBehaviour {
 	void Update() {
 		if(Target != null){
 			SetPositions();
-			Vector3 itemMoveTo = new Vector3(pos_x, pos_y, pos_z);
-			transform.position = itemMoveTo;
+			transform.position = new Vector3(pos_x, pos_y, pos_z);
 
 			// While shaking, the position is placed around where Shake was called, replacing the
 			// follow position for that frame.

@@ -311,8 +311,7 @@ public class ChaseDroneBrain : MonoBehaviour {
 			pos_y = SetY (pos_y);
 			pos_z = SetZ(pos_z);
 			//new values
-			Vector3 itemMoveTo = new Vector3(pos_x, pos_y, pos_z);
-			transform.position = itemMoveTo;
+			transform.position = new Vector3(pos_x, pos_y, pos_z);
 			
 			//Follow Player
 			gameObject.transform.LookAt(Player.transform);

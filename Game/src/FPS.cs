@@ -31,8 +31,7 @@ public class FPS : MonoBehaviour {
 		// For example, 30 frames summing to 1800 give "60.00 FPS" about every 0.5 seconds.
 		if (timeleft <= 0.0) {
 			float fps = accum / frames;
-			string format = System.String.Format ("{0:F2} FPS", fps);
-			FPSText.text = format;
+			FPSText.text = System.String.Format ("{0:F2} FPS", fps);
             
 			timeleft = updateInterval;
 			accum = 0.0f;

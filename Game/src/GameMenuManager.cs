@@ -135,14 +135,12 @@ public class GameMenuManager : MonoBehaviour
 
     private static string[] GetSplittedUniverseStage(string name)
     {
-        string[] splitted = name.Split(new[] { '_' }, System.StringSplitOptions.RemoveEmptyEntries);
-        return splitted;
+        return name.Split(new[] { '_' }, System.StringSplitOptions.RemoveEmptyEntries);
     }
 
     private static ChallengeStage GetChallengeStage(int universe, int level)
     {
-        ChallengeStage challengeStage = GameSession.Config.ChallengeStages.Where(item => item.Universe == universe && item.Level == level).First();
-        return challengeStage;
+        return GameSession.Config.ChallengeStages.Where(item => item.Universe == universe && item.Level == level).First();
     }
 
     private void SetChallengeButtons()

@@ -164,15 +164,13 @@ public static class GameSession {
 
     public static string ConfigFileDebug {
         get {
-            string file = IsAndroid ? string.Format("{0}/PlayerConfig.xml", Application.persistentDataPath) : "PlayerConfig.xml";
-            return file;
+            return IsAndroid ? string.Format("{0}/PlayerConfig.xml", Application.persistentDataPath) : "PlayerConfig.xml";
         }
     }
 
     public static string ConfigFileRelease {
         get {
-            string file = IsAndroid ? string.Format("{0}/RGBverse.bin", Application.persistentDataPath) : "RGBverse.bin";
-            return file;
+            return IsAndroid ? string.Format("{0}/RGBverse.bin", Application.persistentDataPath) : "RGBverse.bin";
         }
     }
 
@@ -183,8 +181,7 @@ public static class GameSession {
     }
 
     public static ChallengeStage GetChallengeStage(string stage_name) {
-        var stage = Config.ChallengeStages.Where(item => item.StageName == stage_name).First();
-        return stage;
+        return Config.ChallengeStages.Where(item => item.StageName == stage_name).First();
     }
 
     public static void FinishStage(string stage_name) {
@@ -332,90 +329,54 @@ public static class GameSession {
         TimeSpan ttp = new TimeSpan(Config.TotalTimePlayedTicks);
         string totaltimeplayed_message = string.Format("Total Time Played: {0} h, {1} m, {2} s", (int)ttp.TotalHours, ttp.Minutes, ttp.Seconds);
 
-        string msg = string.Format("{0}\r\n{1}\r\n{2}", grandtotalscore_message, tries_message, totaltimeplayed_message);
-
-        return msg;
+        return string.Format("{0}\r\n{1}\r\n{2}", grandtotalscore_message, tries_message, totaltimeplayed_message);
     }
 
     public static string GetPrimeStoryText()
 	{
-        string msg = string.Empty;
-
         string score_text = string.Format("Prime Score: {0}", Config.PrimeStoryScore);
         string tries_text = string.Format("Tried {0} times", Config.PrimeStoryTries);
-        msg = string.Format("{0}\r\n{1}",
+        return string.Format("{0}\r\n{1}",
             score_text,
             tries_text);
-
-        return msg;
     }
 
     public static string GetEnergyStoryText() {
-        string msg = string.Empty;
-
         string score_text = string.Format("Energy Score: {0}", Config.EnergyStoryScore);
         string tries_text = string.Format("Tried {0} times", Config.EnergyStoryTries);
-        msg = string.Format("{0}\r\n{1}",
+        return string.Format("{0}\r\n{1}",
             score_text,
             tries_text);
-
-        return msg;
     }
 
     public static string GetRGBStoryText() {
-        string msg = string.Empty;
-
         string score_text = string.Format("RGB Score: {0}", Config.RGBStoryScore);
         string tries_text = string.Format("Tried {0} times", Config.RGBStoryTries);
-        msg = string.Format("{0}\r\n{1}",
+        return string.Format("{0}\r\n{1}",
             score_text,
             tries_text);
-
-        return msg;
     }
 
     public static string GetPrimeChallengeText() {
-        string msg = string.Empty;
-
-        string tries_text = string.Format("Tried {0} times", Config.PrimeChallengeTries);
-        msg = string.Format("{0}",
-            tries_text);
-
-        return msg;
+        return string.Format("Tried {0} times", Config.PrimeChallengeTries);
     }
 
     public static string GetEnergyChallengeText() {
-        string msg = string.Empty;
-
-        string tries_text = string.Format("Tried {0} times", Config.EnergyChallengeTries);
-        msg = string.Format("{0}",
-            tries_text);
-
-        return msg;
+        return string.Format("Tried {0} times", Config.EnergyChallengeTries);
     }
 
     public static string GetRGBChallengeText() {
-        string msg = string.Empty;
-
-        string tries_text = string.Format("Tried {0} times", Config.RGBChallengeTries);
-        msg = string.Format("{0}",
-            tries_text);
-
-        return msg;
+        return string.Format("Tried {0} times", Config.RGBChallengeTries);
     }
 
     private static TimeSpan StageTimePlayed { get; set; }
     public static int StageTries { get; set; }
 
     public static string GetStats() {
-        string msg = string.Empty;
-
         string time = string.Format("Completion time: {0} hours, {1} minutes, {2} seconds", StageTimePlayed.Hours, StageTimePlayed.Minutes, StageTimePlayed.Seconds);
         string score_text = string.Format("Stage score: {0}", StageScoreForTransition);
         string tries_text = string.Format("Tried {0} times", StageTries);
-        msg = string.Format("{0}\r\n\r\n{1}\r\n\r\n{2}", time, score_text, tries_text);
-
-        return msg;
+        return string.Format("{0}\r\n\r\n{1}\r\n\r\n{2}", time, score_text, tries_text);
     }
 
     private static Stopwatch GameTimer {
@@ -566,16 +527,12 @@ public static class GameSession {
     }
 
     private static void SetFallingPlatforms() {
-        FallingPlatforms = new List<FallingPlatform>();
-
         List<GameObject> platforms = GameObject.FindGameObjectsWithTag("FallingPlatform").ToList();
 
         FallingPlatforms = platforms.Select(item => new FallingPlatform(item)).ToList();
     }
 
     private static void SetFracturedPlatforms() {
-        FracturedPlatforms = new List<EVFracPlatform>();
-
         List<GameObject> platforms = GameObject.FindGameObjectsWithTag("FracturedPlatform").ToList();
 
         FracturedPlatforms = platforms.Select(item => new EVFracPlatform(item)).ToList();
@@ -695,7 +652,6 @@ public static class GameSession {
             FracturedPlatforms.ForEach(it => it.ResetPieces());
 
             FracturedPlatformsShotAt = new List<GameObject>();
-            FracturedPlatformsShotAt.Clear();
         }
 
         {
@@ -727,11 +683,9 @@ public static class GameSession {
     }
 
     public static void Collect() {
-        List<GameObject> effects = new List<GameObject>();
-        effects = GameObject.FindGameObjectsWithTag("Impact").ToList();
+        List<GameObject> effects = GameObject.FindGameObjectsWithTag("Impact").ToList();
         effects.ForEach(it => {
             Object.Destroy(it);
-            it = null;
         });
     }
 }

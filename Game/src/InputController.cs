@@ -86,35 +86,32 @@ public class InputController : MonoBehaviour {
 	private Boolean HitRed() {
 		// GetKey is true every frame the key is held, so SwitchColor is called repeatedly while
 		// held.
-		var redPressed = Input.GetKey (KeyCode.Alpha1) || 
+		return Input.GetKey (KeyCode.Alpha1) || 
 			Input.GetKey (KeyCode.Keypad1) || 
 				Input.GetKey (KeyCode.Q) || 
 				Input.GetKey (KeyCode.A) ||
 				Input.GetKey (KeyCode.Z) ||
 				Input.GetKey (KeyCode.R) ||
 			Input.GetKey (KeyCode.Joystick1Button3);
-		return redPressed;
 	}
 	
 	private Boolean HitGreen() {
-		var greenPressed = Input.GetKey (KeyCode.Alpha2) || 
+		return Input.GetKey (KeyCode.Alpha2) || 
 			Input.GetKey (KeyCode.Keypad2) || 
 				Input.GetKey (KeyCode.W) || 
 				Input.GetKey (KeyCode.S) ||
 				Input.GetKey (KeyCode.X) ||
 				Input.GetKey (KeyCode.G) ||
 			Input.GetKey (KeyCode.Joystick1Button2);
-		return greenPressed;
 	}
 	private Boolean HitBlue() {
-		var bluePressed = Input.GetKey (KeyCode.Alpha3) || 
+		return Input.GetKey (KeyCode.Alpha3) || 
 			Input.GetKey (KeyCode.Keypad3) || 
 				Input.GetKey (KeyCode.E) || 
 				Input.GetKey (KeyCode.D) ||
 				Input.GetKey (KeyCode.C) ||
 				Input.GetKey (KeyCode.B) ||
 			Input.GetKey (KeyCode.Joystick1Button1);
-		return bluePressed;
 	}
 
 	private void TestJumpPC()

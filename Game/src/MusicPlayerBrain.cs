@@ -47,8 +47,7 @@ public class MusicPlayerBrain : MonoBehaviour {
 		// Hours are left out, so after an hour the elapsed seconds wrap back.
 		var secs = (span.Minutes * 60) + span.Seconds;
 		
-		var result = AudioPlayer.clip.length > secs;
-		return result;
+		return AudioPlayer.clip.length > secs;
 	}
 	
 	private DateTime StartTime

@@ -14,14 +14,12 @@ public class Optimizer: MonoBehaviour
 		{
 			if (FX1 != null)
 			{
-				var r = FX1.GetComponent<Renderer>();
-				r.enabled = false;
+				FX1.GetComponent<Renderer>().enabled = false;
 			}
 			
 			if (FX2 != null)
 			{
-				var r = FX2.GetComponent<Renderer>();
-				r.enabled = false;
+				FX2.GetComponent<Renderer>().enabled = false;
 			}
 		}
 	}

@@ -8,9 +8,7 @@ public static class ShotHelper
     /// </summary>
     public static float GetFireIntervalMilliSeconds(float fire_interval)
     {
-        var result = fire_interval * 1000;
-        fire_interval = result / GameSession.GameSpeed;
-        return fire_interval;
+        return fire_interval * 1000 / GameSession.GameSpeed;
     }
 
     public static bool TargetInRange(GameObject go, float radar_Range)
@@ -21,8 +19,7 @@ public static class ShotHelper
 
     public static double GetMillisecondsEllapsed(DateTime start_time)
     {
-        var result = (System.DateTime.Now - start_time).TotalMilliseconds;
-        return result;
+        return (System.DateTime.Now - start_time).TotalMilliseconds;
     }
 
     public static void Fire(Rigidbody prefab, Transform transform)

@@ -9,8 +9,7 @@ public class TutorialTrigger : MonoBehaviour
 	void OnTriggerEnter(Collider collider)
 	{
 	    // The hint is chosen by this trigger's own object name, not by what entered it.
-	    var name = gameObject.name;
-        switch (name)
+        switch (gameObject.name)
         {
             case "WelcomeTrigger":
                 TutorialText.text = "Welcome to the RGBverse tutorial stage";
