@@ -6,17 +6,17 @@ public class DissappearingSliderEvolveDissolve : MonoBehaviour {
 	public float EvolveSpeed;
 	public float RadarRange;
 
-	private Material DissapparingPartShaderMaterial { get; set; }
+	private Material DissappearingPartShaderMaterial { get; set; }
 	private Material MainSliderShaderMaterial { get; set; }
 	
 	void Start () {
-		DissapparingPartShaderMaterial = DissappearingPart.GetComponent<Renderer>().material;
+		DissappearingPartShaderMaterial = DissappearingPart.GetComponent<Renderer>().material;
 		MainSliderShaderMaterial = MainSlider.GetComponent<Renderer>().material;
 		// An _Amount of 1 on both materials is the starting state, and appearing lowers it toward
 		// 0.
 		Amount = 1.0f;
 		DissappearingPartAmount = 0.0f;
-		DissapparingPartShaderMaterial.SetFloat("_Amount", 1f);
+		DissappearingPartShaderMaterial.SetFloat("_Amount", 1f);
 		MainSliderShaderMaterial.SetFloat("_Amount", 1f);
 		Appeared = false;
 		ToDissappear = false;
@@ -33,7 +33,7 @@ public class DissappearingSliderEvolveDissolve : MonoBehaviour {
 		// RadarRange.
 		if(!Appeared && Vector3.Distance(GameSession.PlayerPosition, gameObject.transform.position) <= RadarRange && GameSession.PlayerIsAlive) {
 			Amount -= EvolveSpeed * Time.deltaTime;
-			DissapparingPartShaderMaterial.SetFloat("_Amount", Amount);
+			DissappearingPartShaderMaterial.SetFloat("_Amount", Amount);
 			MainSliderShaderMaterial.SetFloat("_Amount", Amount);
 			Appeared = Amount <= 0.0f;
 		}
@@ -42,7 +42,7 @@ public class DissappearingSliderEvolveDissolve : MonoBehaviour {
 		// the same rate.
 		if(ToDissappear && !Dissappeared) {
 			DissappearingPartAmount += EvolveSpeed * Time.deltaTime;
-			DissapparingPartShaderMaterial.SetFloat("_Amount", DissappearingPartAmount);
+			DissappearingPartShaderMaterial.SetFloat("_Amount", DissappearingPartAmount);
 			Dissappeared = DissappearingPartAmount >= 1.0f;
 		}
 
@@ -65,7 +65,7 @@ public class DissappearingSliderEvolveDissolve : MonoBehaviour {
 		ToDissappear = false;
 		Amount = 1.0f;
 		Dissappeared = false;
-		DissapparingPartShaderMaterial.SetFloat("_Amount", 1f);
+		DissappearingPartShaderMaterial.SetFloat("_Amount", 1f);
 		MainSliderShaderMaterial.SetFloat("_Amount", 1f);
 	}
 }

@@ -9,8 +9,8 @@ public class GlobalKillerBrain: MonoBehaviour
 	/// </summary>
 	void OnCollisionEnter(Collision collision)
 	{
-		string name = collision.gameObject.name;
-		if (name.StartsWith("Fracture") || name.StartsWith("Pieces") || name.StartsWith("DroneEye") || name.StartsWith("ScorpionDrone")) {
+		string objectName = collision.gameObject.name;
+		if (objectName.StartsWith("Fracture") || objectName.StartsWith("Pieces") || objectName.StartsWith("DroneEye") || objectName.StartsWith("ScorpionDrone")) {
 			collision.gameObject.SetActive (false);
 		}
 	}

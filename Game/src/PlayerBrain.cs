@@ -265,9 +265,9 @@ public class PlayerBrain : MonoBehaviour {
     }
 
     private void CheckCollisionEnterName(Collision collision, string objectTag) {
-        string pname = collision.gameObject.name;
+        string objectName = collision.gameObject.name;
 
-        switch (pname) {
+        switch (objectName) {
             case "Platform":
             case "AnimatedPlatform":
             case "Slider":
@@ -343,9 +343,9 @@ public class PlayerBrain : MonoBehaviour {
     /// disables these checks.
     /// </summary>
     private void CheckCollisionEnterTagColoredKiller(Collision collision) {
-        string cObjectName = collision.gameObject.name;
+        string objectName = collision.gameObject.name;
 
-        switch (cObjectName) {
+        switch (objectName) {
             case "CannonballRed(Clone)":
             case "RedDroneShot(Clone)":
                 CheckPlayerRed();

@@ -42,8 +42,8 @@ public class PongerBrain : MonoBehaviour {
     private void HandleBoost() {
         // PlayerColor plus "ponger" must equal the lowercased object name, for example "red" with
         // "RedPonger".
-        string playername = GameSession.PlayerBrain.PlayerColor + "ponger";
-        if (playername == gameObject.name.ToLower() || gameObject.name == "PongerLower") {
+        string matchingPongerName = GameSession.PlayerBrain.PlayerColor + "ponger";
+        if (matchingPongerName == gameObject.name.ToLower() || gameObject.name == "PongerLower") {
             // Negating left gives a push to the right of PongSpeed.
             PlayerRigidbody.AddForce(Vector3.left * -PongSpeed);
             PlayerRigidbody.AddForce(Vector3.up * UpSpeed);

@@ -169,8 +169,8 @@ public class RGBRingBrain : MonoBehaviour {
 
     private void ChooseColor() {
         // The upper bound is exclusive for ints, so this yields 1, 2 or 3.
-        int Color = Random.Range(1, 4);
-        switch (Color) {
+        int randomColor = Random.Range(1, 4);
+        switch (randomColor) {
             case 1:
                 RedInner.SetActive(true);
                 GreenInner.SetActive(false);

@@ -23,8 +23,8 @@ public class SawProjectileBrain : MonoBehaviour
 
     void OnCollisionEnter(Collision collision)
     {
-        var cod = collision.gameObject.name;
-        if (cod == "Player" || cod == "Slider" || cod == "Spikes")
+        var collidingObjectName = collision.gameObject.name;
+        if (collidingObjectName == "Player" || collidingObjectName == "Slider" || collidingObjectName == "Spikes")
         {
             Destroy(gameObject);
         }

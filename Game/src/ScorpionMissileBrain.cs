@@ -39,10 +39,10 @@ public class ScorpionMissileBrain : MonoBehaviour
 
 	void OnCollisionEnter(Collision collision)
 	{
-        string tag = collision.gameObject.tag;
-        string name = collision.gameObject.name;
+        string objectTag = collision.gameObject.tag;
+        string objectName = collision.gameObject.name;
 
-        if (!tag.StartsWith("DronePlatformMissile") && !name.StartsWith("EVScorpionDrone"))
+        if (!objectTag.StartsWith("DronePlatformMissile") && !objectName.StartsWith("EVScorpionDrone"))
 		{
 			// The Impact object is activated before being cloned so the clone starts active.
 			Impact.SetActive(true);
@@ -53,10 +53,10 @@ public class ScorpionMissileBrain : MonoBehaviour
 
     void OnTriggerEnter(Collider collider)
     {
-        string tag = collider.gameObject.tag;
-        string name = collider.gameObject.name;
+        string objectTag = collider.gameObject.tag;
+        string objectName = collider.gameObject.name;
 
-        if (!tag.StartsWith("DronePlatformMissile") && !name.StartsWith("EVScorpionDrone"))
+        if (!objectTag.StartsWith("DronePlatformMissile") && !objectName.StartsWith("EVScorpionDrone"))
         {
             Impact.SetActive(true);
             Instantiate(Impact, transform.position, transform.rotation);

@@ -17,10 +17,10 @@ public class SplashScreenBrain : MonoBehaviour
         Disappeared = false;
         LoadingStartMenu = false;
         SplashImage.color = new Color(0f, 0f, 0f, 1f);
-        A = 1;
+        Alpha = 1;
     }
 
-    private float A { get; set; }
+    private float Alpha { get; set; }
 
     private bool Appeared { get; set; }
 
@@ -47,22 +47,22 @@ public class SplashScreenBrain : MonoBehaviour
 
     private void CheckDisappeared()
     {
-        if (Appeared && !Disappeared && A < 1f)
+        if (Appeared && !Disappeared && Alpha < 1f)
         {
-            A = A + Step * Time.deltaTime;
+            Alpha = Alpha + Step * Time.deltaTime;
             // Alpha is rounded to three decimals before being applied.
-            SplashImage.color = new Color(0f, 0f, 0f, Convert.ToSingle(System.Math.Round(A, 3)));
-            Disappeared = A >= 1f;
+            SplashImage.color = new Color(0f, 0f, 0f, Convert.ToSingle(System.Math.Round(Alpha, 3)));
+            Disappeared = Alpha >= 1f;
         }
     }
 
     private void CheckAppeared()
     {
-        if (!Appeared && A > 0)
+        if (!Appeared && Alpha > 0)
         {
-            A = A - Step * Time.deltaTime;
-            SplashImage.color = new Color(0f, 0f, 0f, Convert.ToSingle(System.Math.Round(A, 3)));
-            Appeared = A <= 0f;
+            Alpha = Alpha - Step * Time.deltaTime;
+            SplashImage.color = new Color(0f, 0f, 0f, Convert.ToSingle(System.Math.Round(Alpha, 3)));
+            Appeared = Alpha <= 0f;
         }
     }
 }
