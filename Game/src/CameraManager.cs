@@ -7,7 +7,7 @@ public class CameraManager : MonoBehaviour {
 		// Unity uses one cull distance per layer, 32 in all. Objects beyond 280 are culled except
 		// on layer 9, which is kept to 5000.
 		float[] distances = new float[32];
-		for(int i = 0; i < 32 ; i++){
+		for(int i = 0; i < distances.Length ; i++){
 			distances[i] = 280f;
 		}
 		distances[9] = 5000f;
